@@ -16,9 +16,8 @@ public class DrivingModeButtons : MonoBehaviour {
 			}else if(drivingMode == DrivingMode.touch){
 				PlayerPrefs.SetInt("steering",1);
 			}else{
-				// The wheel button erases every saved preference, including coins and upgrades,
-				// which leaves "steering" at 0.
-				PlayerPrefs.DeleteAll();
+				// The wheel button chooses steering mode 2.
+				PlayerPrefs.SetInt("steering",2);
 			}
 			PanelMenu.instance.UpdateButtons();
 		}

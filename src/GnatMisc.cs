@@ -13,12 +13,12 @@ public static class GnatMisc {
 
 	public static int NextExcluding(this System.Random rand, int maxValue, int excluding) {
 		var result = random.Next(maxValue - 1);
-		if (result == excluding) result++;
+		if (result >= excluding) result++;
 		return result;
 	}
 	public static int NextExcluding(this System.Random rand, int maxValue, IEnumerable<int> excluding) {
 		var result = random.Next(maxValue - excluding.Count());
-		for (; excluding.Contains(result); result++);
+		foreach (var e in excluding.OrderBy(x => x)) if (e <= result) result++;
 		return result;
 	}
 	/// <summary>

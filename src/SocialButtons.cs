@@ -87,9 +87,9 @@ public class SocialButtons : MonoBehaviour {
 			return;
 		paused = true;
 		Invoke("unPause", 2f);
+		lastAd = ad;
 		if(Vungle.isAdvertAvailable()) {
 			Vungle.playAd();
-			lastAd = ad;
 			// The reward is granted as soon as the Vungle ad starts, not when it finishes.
 			done();
 		} else {

@@ -57,12 +57,14 @@ public class Unlockcars : MonoBehaviour {
 	public void ChangeCar (int n)
 	{
 		currentCar = n;
+		// The unlock and select buttons act on the car shown.
+		unlockButton.GetComponent<UnlockMenu>().currentCar = selectButton.GetComponent<UnlockMenu>().currentCar = n;
 		UpdateStats ();
 		
 		
-		// Ownership here goes by the mode flag, so car n becomes selectable once mode n is bought.
+		// Car n is owned once mode n is bought or the car is paid for with coins ("c_u" + n).
 		// Car 0 always is, and selecting it writes "car".
-		if (UnibillScript.modeBuyed(currentCar)) {
+		if (UnibillScript.modeBuyed(currentCar) || PlayerPrefs.GetInt("c_u" + currentCar) == 1) {
 			PlayerPrefs.SetInt("car",currentCar);
 			unlockButton.SetActive (false);
 			selectButton.SetActive (true);

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+// On panel 7: showing it starts the run.
+public class LoadingPanel : MonoBehaviour {
+	void OnEnable () {
+		Application.LoadLevel("game");
+	}
+}
