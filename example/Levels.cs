@@ -71,7 +71,7 @@ public static class Levels
 		menu.soundOn = Make("soundOn", panel[3]);
 		menu.soundOff = Make("soundOff", panel[3]);
 		menu.steeringMarks = new[] { "tiltMark", "arrowsMark", "wheelMark" }.Select(n => Make(n, panel[3])).ToArray();
-		Button<StartButton>("start", panel[3]);
+		Button<StartButton>("play", panel[3]);
 		Button<UpgradeCarButton>("upgrade", panel[3]);
 		Button<BuyPowerupsButton>("powerups", panel[3]);
 		Button<SoundButton>("sound", panel[3]);

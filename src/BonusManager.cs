@@ -31,7 +31,7 @@ public class BonusManager : SingletonBehaviour<BonusManager> {
 
 	void Update () {
 		GameManager gm = GameManager.instance;
-		if (gm == null || gm.pause || gm.playerHP <= 0) return;
+		if (gm.pause || gm.playerHP <= 0) return;
 		bonusPowerCharge += Time.deltaTime / chargeTime;
 		if (bonusPowerCharge >= 1) {
 			if (currentBonus == 0) livesNumber++;

@@ -20,7 +20,7 @@ public class CarBehaviour : MonoBehaviour {
 
 	void FixedUpdate () {
 		GameManager gm = GameManager.instance;
-		if (gm == null || gm.pause || gm.playerHP <= 0) return;
+		if (gm.pause || gm.playerHP <= 0) return;
 		Vector3 p = transform.position;
 		p.z += gm.speed * gm.speedMultiplier * Time.fixedDeltaTime;
 		p.x = Mathf.MoveTowards(p.x, (track - 16) * StraightEndlessGenerator.trackWidth, sideSpeed * Time.fixedDeltaTime);
@@ -33,7 +33,7 @@ public class CarBehaviour : MonoBehaviour {
 	}
 
 	public void crashGlass () {
-		if (brokenGlass != null) brokenGlass.SetActive(true);
+		brokenGlass.SetActive(true);
 	}
 
 	// Blows up the nearest barrier ahead in this car's track.

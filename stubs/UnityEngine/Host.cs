@@ -97,6 +97,10 @@ namespace UnityEngine
 		/// <summary>Empties the engine: scene, levels, prefabs, preferences, time and input.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject g in scene) {
+				g.destroyed = true;
+				foreach (Component c in g.components) c.destroyed = true;
+			}
 			scene.Clear(); routines.Clear(); invokes.Clear(); destroyQueue.Clear(); resources.Clear();
 			levels.Clear(); levelNames.Clear(); touching.Clear(); PlayerPrefs.values.Clear();
 			pendingLevel = null;
