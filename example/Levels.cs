@@ -174,6 +174,7 @@ public static class Levels
 			Make("sirenRight", car.transform, typeof(MeshRenderer), typeof(Siren));
 			car.brokenGlass = Make("brokenGlass", car.transform, typeof(MeshRenderer));
 			car.brokenGlass.SetActive(false);
+			Make("tyre", Make("frontWheel", car.transform, typeof(DetachableWheel)).transform, typeof(MeshCollider));
 			return Host.Prefab(car.gameObject);
 		}).ToArray();
 
@@ -225,6 +226,12 @@ public static class Levels
 		Add<UILabel>("copCrashLabel", h);
 		bonesCounter bones = Add<bonesCounter>("bones", ui);
 		bones.prefab = Host.Prefab(Make("injury", null, typeof(UILabel), typeof(TimeText))).transform;
+
+		// A light that follows the car, and an anchor at the screen's right top.
+		Make("carLight", null, typeof(follow));
+		HudElementController anchor = Add<HudElementController>("hudAnchor", null);
+		anchor.IsScreenAligned = true;
+		anchor.AlignPosition = HudElementController.BorderPart.RightTop;
 
 		// The road ahead: coins on the car's track and the one to its left, a barrier just right of the
 		// car's track, then lines of barriers across the road.

@@ -284,9 +284,7 @@ public class RunTests : Session
 	public void HudElementsDetachableWheelsFollowersAndRandomHelpersDoTheirPart()
 	{
 		Drive();
-		HudElementController element = new GameObject("element", typeof(HudElementController)).GetComponent<HudElementController>();
-		element.IsScreenAligned = true;
-		element.AlignPosition = HudElementController.BorderPart.RightTop;
+		HudElementController element = Get<HudElementController>("hudAnchor");
 		element.UpdateElement();
 		Vector3 onScreen = Camera.main.WorldToViewportPoint(element.transform.position);
 		Assert.Equal(new[] { 1f, 1f, 0.3f }, new[] { onScreen.x, onScreen.y, onScreen.z }.Select(f => (float)System.Math.Round(f, 3)));
@@ -300,16 +298,14 @@ public class RunTests : Session
 		element.UpdateElement();
 		Assert.Equal(6, element.transform.position.x, 3);
 
-		GameObject follower = new GameObject("follower", typeof(follow));
-		GameObject wheel = new GameObject("truckWheel", typeof(DetachableWheel));
-		GameObject mesh = new GameObject("mesh", typeof(MeshCollider));
-		mesh.transform.parent = wheel.transform;
-		wheel.transform.parent = GameObject.Find("player").transform;
+		Transform player = GameObject.Find("player").transform;
 		Do("wait 0.05");
-		Assert.Equal(GameObject.Find("player").transform.position.z, follower.transform.position.z, 3);
-		Assert.False(mesh.collider.enabled);
-		wheel.GetComponent<DetachableWheel>().ActivateCollider();
-		Assert.True(mesh.collider.enabled);
+		Assert.Equal(player.position.z, GameObject.Find("carLight").transform.position.z, 3);
+		GameObject wheel = player.Find("frontWheel").gameObject;
+		Collider tyre = wheel.transform.Find("tyre").collider;
+		Assert.False(tyre.enabled);
+		Do("send frontWheel ActivateCollider");
+		Assert.True(tyre.enabled);
 		wheel.GetComponent<DetachableWheel>().DetachWheel(Vector3.up);
 		Do("wait 0.1");
 		Assert.Null(wheel.transform.parent);

@@ -303,7 +303,7 @@ namespace UnityEngine
 		internal static class Physics
 		{
 			/// <summary>Moves the bodies by their velocity and tells both objects of each pair of colliders
-			/// that starts to overlap (at least one of them with a Rigidbody).</summary>
+			/// that starts to overlap (at least one of them with a Rigidbody, not both with the same).</summary>
 			internal static void Step(float dt)
 			{
 				var all = scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList();
@@ -318,7 +318,7 @@ namespace UnityEngine
 				foreach (Collider a in colliders.Where(c => c.attachedRigidbody != null))
 					foreach (Collider b in colliders) {
 						var pair = Tuple.Create(a, b);
-						if (a == b || (b.attachedRigidbody != null && now.Contains(Tuple.Create(b, a))) || !a.bounds.Intersects(b.bounds)) continue;
+						if (a.attachedRigidbody == b.attachedRigidbody || now.Contains(Tuple.Create(b, a)) || !a.bounds.Intersects(b.bounds)) continue;
 						now.Add(pair);
 						if (touching.Contains(pair)) continue;
 						if (a.isTrigger || b.isTrigger) {

@@ -23,7 +23,6 @@ namespace UnityEngine
 			return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return o != null; }
 		public override bool Equals(object o) { return o is Object other ? this == other : o == null && destroyed; }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
@@ -47,7 +46,6 @@ namespace UnityEngine
 		internal bool active = true, isPrefab;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;
@@ -78,7 +76,6 @@ namespace UnityEngine
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -105,7 +102,6 @@ namespace UnityEngine
 		public Collider collider { get { return gameObject.collider; } }
 		public Camera camera { get { return gameObject.camera; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
@@ -130,11 +126,9 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartRoutine(this, routine); }
-		public void StopAllCoroutines() { Host.routines.RemoveAll(r => r.owner == this); }
 		/// <summary>Calls the named method, private ones too, t seconds of game time from now.</summary>
 		public void Invoke(string methodName, float t) { Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, at = Time.time + t }); }
 		public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public void CancelInvoke() { Host.invokes.RemoveAll(i => i.owner == this); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -165,8 +159,6 @@ namespace UnityEngine
 			if (value != null) value.children.Add(this);
 		}
 		public Transform root { get { return parent == null ? this : parent.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		public Vector3 position {
 			get { return parent == null ? localPosition : parent.TransformPoint(localPosition); }
