@@ -70,8 +70,9 @@ public class MenuTests : Session
 		Do("wait 1");
 		Assert.Equal(0.5f, Get<UISprite>("speedBar").fillAmount, 2);
 		Assert.Equal(0.5f, Get<UISprite>("speedTop").fillAmount, 2);
-		Do("press buyhandling", "press buyhandling");
-		Assert.Equal(1, Pref("c_uh0"));
+		Do("press buybraking", "press buybraking");
+		Assert.Equal(1, Pref("c_ub0"));
+		Assert.Equal(0, Pref("tg"));
 		Assert.True(Active("nocash"));
 	}
 
@@ -133,10 +134,12 @@ public class MenuTests : Session
 		Do("press sound");
 		Assert.Equal(0, Pref("sound"));
 		Assert.True(Active("soundOff"));
+		Assert.False(Active("soundOn"));
 		Assert.Equal(0, music.volume);
 		Assert.All(Object.FindObjectsOfType(typeof(UIPlaySound)).Cast<UIPlaySound>(), s => Assert.Equal(0, s.volume));
 		Do("press sound");
 		Assert.True(Active("soundOn"));
+		Assert.False(Active("soundOff"));
 		Assert.Equal(1, music.volume);
 	}
 

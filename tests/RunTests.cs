@@ -24,7 +24,9 @@ public class RunTests : Session
 		GameManager game = Drive();
 		float z = GameObject.Find("player").transform.position.z;
 		Do("hold gas", "wait 2");
-		Assert.True(GameObject.Find("player").transform.position.z > z + 20);
+		Vector3 car = GameObject.Find("player").transform.position;
+		Assert.True(car.z > z + 20);
+		Assert.Equal(car + Object.FindObjectOfType<StraightEndlessCamera>().offset, Camera.main.transform.position);
 		Assert.True(game.speedMultiplier > 1);
 		Do("release gas", "hold brake", "wait 2");
 		Assert.True(game.speedMultiplier < 0.4f);
@@ -87,6 +89,7 @@ public class RunTests : Session
 		GameManager game = Drive();
 		Do("wait 2");
 		Assert.True(game.coins > 0);
+		Assert.True(Get<AudioSource>("coinSound").isPlaying);
 		Assert.Equal(game.coins.ToString(), Text("gold"));
 		Assert.Equal(0.4f, game.playerHP);
 		Do("wait 1.5");
@@ -100,9 +103,10 @@ public class RunTests : Session
 		GameManager game = Drive(3);
 		Do("wait 0.2");
 		game.DamagePlayer(0.1f, true);
+		Do("wait 0.1");
 		game.DamagePlayer(0.1f, true);
 		Assert.Equal(0.9f, game.playerHP, 3);
-		Do("wait 0.2");
+		Do("wait 0.1");
 		game.shield = true;
 		game.DamagePlayer(-0.1f, true);
 		Assert.Equal(0.85f, game.playerHP, 3);
@@ -192,6 +196,7 @@ public class RunTests : Session
 		Do("wait 0.5");
 		Assert.Contains(Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>(), a => a.name.StartsWith("death") && a.isPlaying);
 		Assert.Equal(0.4f, Time.timeScale);
+		Assert.False(Active("heart0On"));
 		Assert.Equal(9, ragdolldude.instance.injuriesList.Count);
 		Assert.True(Active("brokenGlass"));
 		Camera crash = Get<Camera>("CrashCamera");
@@ -202,8 +207,11 @@ public class RunTests : Session
 		Do("wait 7");
 		int bones = bonesCounter.bonesScore;
 		Assert.InRange(bones, 90, 145);
-		Assert.Contains(Object.FindObjectsOfType(typeof(UILabel)).Cast<UILabel>(), l => l.text.EndsWith("pts"));
-		Do("wait 10");
+		TimeText injury = Object.FindObjectsOfType(typeof(TimeText)).Cast<TimeText>().First(t => t.GetComponent<UILabel>().text.EndsWith("pts"));
+		Assert.True(injury.transform.localPosition.y > 0);
+		Do("wait 3");
+		Assert.True(injury == null);
+		Do("wait 7");
 		Assert.Equal("main menu", Application.loadedLevelName);
 		Assert.True(Active("gameover"));
 		Assert.Equal(1f, Time.timeScale);
