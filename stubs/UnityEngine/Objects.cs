@@ -23,8 +23,6 @@ namespace UnityEngine
 			return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override bool Equals(object o) { return o is Object other ? this == other : o == null && destroyed; }
-		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
 		public static Object Instantiate(Object original) { return Host.Clone(original, null, null); }
