@@ -5,19 +5,19 @@ using System.Linq;
 using System.Collections.Generic;
 
 /// <summary>
-/// Shared generator for the helpers below and for sound selection elsewhere; System.Random is not
+/// Shared generator for the helpers below that take none and for sound selection elsewhere; System.Random is not
 /// thread-safe, so use it only from the main thread.
 /// </summary>
 public static class GnatMisc {
 	public static System.Random random = new System.Random();
 
 	public static int NextExcluding(this System.Random rand, int maxValue, int excluding) {
-		var result = random.Next(maxValue - 1);
+		var result = rand.Next(maxValue - 1);
 		if (result >= excluding) result++;
 		return result;
 	}
 	public static int NextExcluding(this System.Random rand, int maxValue, IEnumerable<int> excluding) {
-		var result = random.Next(maxValue - excluding.Count());
+		var result = rand.Next(maxValue - excluding.Count());
 		foreach (var e in excluding.OrderBy(x => x)) if (e <= result) result++;
 		return result;
 	}

@@ -157,7 +157,7 @@ public class ragdolldude : MonoBehaviour {
 				
 				string j = injuries[Random.Range(0, injuries.Length)];
 				
-				if (!instance.injuriesList.Contains(j)){
+				if (!instance.injuriesList.Contains(j) && !instance.injuriesList.Contains("+ NEW "+j)){
 					
 					instance.injuriesList.Add("+ NEW "+j);
 					break;
