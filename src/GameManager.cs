@@ -67,12 +67,12 @@ public class GameManager : SingletonBehaviour <GameManager>
 			fScore += PlayerPrefs.GetInt("score");
 			PlayerPrefs.SetInt("respawn", 0);
 			BonusManager.instance.bonusPowerCharge = PlayerPrefs.GetFloat("charge");
-			StartCoroutine(Respawn_());
+			StartCoroutine(BlinkAfterRespawn());
 		}
 		else return;
 	}
 
-	IEnumerator Respawn_() {
+	IEnumerator BlinkAfterRespawn() {
 		playerTransform.collider.enabled = true;
 		// Twelve toggles, 0.1 s apart, blink the car for about 1.2 s. The even count leaves the
 		// renderers as they started.
@@ -131,18 +131,18 @@ public class GameManager : SingletonBehaviour <GameManager>
 			Time.timeScale = tScale;
 			// The previous fixed step is saved before it changes, so setDudesCamera can restore
 			// it. The new step is 0.1 × 0.05 = 0.005 s of game time.
-			float oldTime = Time.fixedDeltaTime;
+			float oldFixedDeltaTime = Time.fixedDeltaTime;
 			Time.fixedDeltaTime = 0.1f * Time.timeScale;
 			GameObject cop = (GameObject) Instantiate(Resources.Load("Cop/POLICEMAN") as GameObject, playerTransform.transform.position + playerTransform.forward * 1f + playerTransform.up * 0.5f, Quaternion.identity);
 			ragdolldude.injurePlayerInCrash();
 			// A zero delay resumes on the next frame, which raises time scale to 0.4.
-			StartCoroutine(setDudesCamera(0.0f, cop, oldTime));
+			StartCoroutine(setDudesCamera(0.0f, cop, oldFixedDeltaTime));
 			StartCoroutine(crashGlass(0.02f));
 
-			float downForce = 10;
-			float forwardForce = 1.5f;
+			float forwardForce = 10;
+			float upForce = 1.5f;
 			// The prefab must contain metarig/hips, or FindChild fails here.
-			cop.transform.FindChild("metarig").transform.FindChild("hips").rigidbody.AddRelativeForce(Vector3.forward  * downForce + cop.transform.up * forwardForce, ForceMode.Impulse);
+			cop.transform.FindChild("metarig").transform.FindChild("hips").rigidbody.AddRelativeForce(Vector3.forward  * forwardForce + cop.transform.up * upForce, ForceMode.Impulse);
 			SoundManager.instance.playCry();
 		}
 	}
@@ -152,10 +152,10 @@ public class GameManager : SingletonBehaviour <GameManager>
 		CarBehaviour.instance.crashGlass();
 	}
 
-	IEnumerator setDudesCamera(float t, GameObject cop, float oldSpeed) {
+	IEnumerator setDudesCamera(float t, GameObject cop, float oldFixedDeltaTime) {
 		yield return new WaitForSeconds(t);
 		Time.timeScale = 0.4f;
-		Time.fixedDeltaTime = oldSpeed;
+		Time.fixedDeltaTime = oldFixedDeltaTime;
 		cop.GetComponent<ragdolldude>().setDudesCamera();
 		foreach (Camera c in Camera.allCameras) {
 			if (c.name == "CrashCamera") {

@@ -26,7 +26,7 @@ public class SoundManager : SingletonBehaviour<SoundManager> {
     }
 
     float lastCollectedCoin;
-    float coinPicz = 1f;
+    float coinPitch = 1f;
 
     public void CoinPickUp() {
         if (!sound) return;
@@ -34,12 +34,12 @@ public class SoundManager : SingletonBehaviour<SoundManager> {
         // Pickups within 0.2 s raise pitch by 0.01 each, giving a rising chain; otherwise pitch
         // resets to a random 0.95 to 0.99.
         if (lastCollectedCoin + 0.2f > Time.time) {
-            coinPicz += 0.01f;
+            coinPitch += 0.01f;
         } else {
-            coinPicz = Random.Range(0.95f, 0.99f);
+            coinPitch = Random.Range(0.95f, 0.99f);
         }
         lastCollectedCoin = Time.time;
-        coin.pitch = coinPicz;
+        coin.pitch = coinPitch;
         coin.Play();
     }
 
