@@ -127,8 +127,7 @@ public class GameManager : SingletonBehaviour <GameManager>
 
 	void showRagdollDude() {
 		if (!ragdollShown) {
-			float tScale = 0.05f;
-			Time.timeScale = tScale;
+			Time.timeScale = 0.05f;
 			// The previous fixed step is saved before it changes, so setDudesCamera can restore
 			// it. The new step is 0.1 × 0.05 = 0.005 s of game time.
 			float oldFixedDeltaTime = Time.fixedDeltaTime;

@@ -113,7 +113,7 @@ public class PlayerInput : SingletonBehaviour<PlayerInput> {
 			
 			// Stronger tilt shortens the wait between lane changes: at _horizontal 0.9 a change
 			// may repeat every 0.1 s; below 0.1 no change happens.
-			if(Time.time - lastTick > (float)((1f - Mathf.Abs(_horizontal)) ) && Mathf.Abs(_horizontal) > 0.1f) {
+			if(Time.time - lastTick > (1f - Mathf.Abs(_horizontal)) && Mathf.Abs(_horizontal) > 0.1f) {
 				carBehaviour.ChangeTrack((int)Mathf.Sign(_horizontal),false);
 				lastTick = Time.time;
 			}
@@ -136,7 +136,7 @@ public class PlayerInput : SingletonBehaviour<PlayerInput> {
 			// Negated so the wheel value matches the tilt sign convention for ChangeTrack.
 			_horizontal = -Mathf.Clamp(TouchSteering.instance.steerValue, -minTick, minTick);
 			
-			if(Time.time - lastTick > (float)((1f - Mathf.Abs(_horizontal)) ) && Mathf.Abs(_horizontal) > 0.1f) {
+			if(Time.time - lastTick > (1f - Mathf.Abs(_horizontal)) && Mathf.Abs(_horizontal) > 0.1f) {
 				carBehaviour.ChangeTrack((int)Mathf.Sign(_horizontal),false);
 				lastTick = Time.time;
 			}
